@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace Torberel.Unity
+{
+	/// <summary>
+	/// Versions are constant strings; they change only when this file is edited.
+	/// </summary>
+	public class TorbeReldkVersion
+	{
+		public TorbeReldkVersion ()
+		{
+		}
+
+		public static string PluginVersion
+		{
+			get
+			{
+				return "1.0.1";		
+			}
+		}
+
+		public static string IosSdkVersion
+		{
+			get
+			{
+				return "2.0.1";		
+			}
+		}
+
+		public static string AndroidSdkVersion
+		{
+			get
+			{
+				return "2.3.0.0";		
+			}
+		}
+	}
+}
