@@ -27,6 +27,7 @@ public class MiniMapController : MonoBehaviour
     private void Awake()
 	{
         instance = this;
+        CurPosBigMap = BigMap.transform.position;
     }
     public void Init()
 	{
