@@ -23,13 +23,13 @@ public class LevelController : MonoBehaviour
     }
     /// <summary>
     /// levelOrder is 1-based: Init(3) activates and starts child 2 and deactivates every other
-    /// child. Values below 1 change nothing.
+    /// child. Values below 1 or above the number of levels change nothing.
     /// </summary>
     public void Init(int levelOrder)
 	{
         levelOrder--;
 
-        if ((0 <= levelOrder) && (levelOrder <= AllLevelGameObjects.Length))
+        if ((0 <= levelOrder) && (levelOrder < AllLevelGameObjects.Length))
         {
             for (int i = 0; i < AllLevelGameObjects.Length; i++)
             {
@@ -47,7 +47,7 @@ public class LevelController : MonoBehaviour
                 }
                 else
                 {
-                    AllLevelGameObjects[i].gameObject.SetActive(false);
+                    transform.GetChild(i).gameObject.SetActive(false);
                 }
             }
         }

@@ -146,6 +146,14 @@ public class GameTests : IDisposable
 		Assert.Equal(new[] { false, true, false }, new[] { "Level_1", "Level_2", "Level_3" }.Select(l => Get(l).activeSelf));
 		Assert.Same(Get("Level_2").GetComponent<ActionController>(), GameManager.instance.CurrentLevelActionController);
 		Assert.Equal(0, Vector3.Distance(Car, GameObject.Find("PlayerStartPoint").transform.position));
+
+		Menu("click FooterStart");
+		var scene = Host.Scenes["GameScreen"];
+		Host.Scenes["GameScreen"] = () => { scene(); new GameObject("Decor").transform.SetParent(GameObject.Find("LevelController").transform); };
+		Program.Command("click Level_2");
+		Program.Command("wait 0.3");
+		Assert.False(Get("Decor").activeSelf);
+		Assert.Equal(0, Vector3.Distance(Car, GameObject.Find("PlayerStartPoint").transform.position));
 	}
 
 	[Fact]
