@@ -1,5 +1,5 @@
 // Stand-in for the Torberel SDK's bridge to its native Android and iOS SDK, which can't run here.
-// It is compiled with the game (src/Game.csproj), where TorbeReldkVersion stands.
+// It is compiled with the game (src/Game.csproj), where TorberelSdkVersion stands.
 using Torberel.Unity;
 using UnityEngine;
 
@@ -9,8 +9,8 @@ namespace Torberel
 	{
 		public static void start()
 		{
-			Debug.Log("Torberel SDK started: plugin " + TorbeReldkVersion.PluginVersion + ", Android SDK "
-				+ TorbeReldkVersion.AndroidSdkVersion + ", iOS SDK " + TorbeReldkVersion.IosSdkVersion);
+			Debug.Log("Torberel SDK started: plugin " + TorberelSdkVersion.PluginVersion + ", Android SDK "
+				+ TorberelSdkVersion.AndroidSdkVersion + ", iOS SDK " + TorberelSdkVersion.IosSdkVersion);
 		}
 	}
 }

@@ -5,9 +5,9 @@ namespace Torberel.Unity
 	/// <summary>
 	/// Versions are constant strings; they change only when this file is edited.
 	/// </summary>
-	public class TorbeReldkVersion
+	public class TorberelSdkVersion
 	{
-		public TorbeReldkVersion ()
+		public TorberelSdkVersion ()
 		{
 		}
 
