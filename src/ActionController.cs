@@ -29,7 +29,7 @@ public class ActionController : MonoBehaviour {
 	{
         if (isReady && GameManager.instance.isPlaying)
         {
-            if (CheckAllActionControllers())
+            if (CheckAllActions())
             {
                 isLevelCompleted = true;
             }
@@ -38,11 +38,11 @@ public class ActionController : MonoBehaviour {
                 isLevelCompleted = false;
             }
 
-            SetNewLevel();
+            SetCurrentAction();
         }
 	}
 	
-	private bool CheckAllActionControllers()
+	private bool CheckAllActions()
 	{
 		if(Actions.Length > 0)
 		{
@@ -63,7 +63,7 @@ public class ActionController : MonoBehaviour {
 	/// <summary>
 	/// Only the current action stays active. Init runs once, when an action is first reached.
 	/// </summary>
-	private void SetNewLevel()
+	private void SetCurrentAction()
 	{
 		for(int i = 0; i < Actions.Length; i++)
 		{
