@@ -47,7 +47,7 @@ public class LevelButtonController : MonoBehaviour {
 		// level.
 		if(PlayerPrefs.GetString("CurrentLevel",string.Empty) == LevelName || LevelName == "Level_1")
 		{
-            isCurrent = true && !isPassed;
+            isCurrent = !isPassed;
 		}
 
 		isLocked = !isPassed && !isCurrent;
@@ -72,7 +72,7 @@ public class LevelButtonController : MonoBehaviour {
 		// stacking duplicate clicks.
 		GetComponent<Button>().onClick.RemoveAllListeners();
 		GetComponent<Button>().onClick.AddListener(() => {
-			OnButton(GetComponent<Button>().gameObject);
+			OnButton(gameObject);
 		});
 	}
 	

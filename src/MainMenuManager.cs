@@ -50,8 +50,8 @@ public class MainMenuManager : MonoBehaviour {
 			SoundOff.SetActive(true);
 		}
 		
-		if(GameObject.Find("ButtonSound")) GameObject.Find("ButtonSound").GetComponent<AudioSource>().mute = (PlayerPrefs.GetInt("AllSound",1) == 1) ? false : true;
-		if(GameObject.Find("LoopMusic")) GameObject.Find("LoopMusic").GetComponent<AudioSource>().mute = (PlayerPrefs.GetInt("AllSound",1) == 1) ? false : true;
+		if(GameObject.Find("ButtonSound")) GameObject.Find("ButtonSound").GetComponent<AudioSource>().mute = PlayerPrefs.GetInt("AllSound",1) != 1;
+		if(GameObject.Find("LoopMusic")) GameObject.Find("LoopMusic").GetComponent<AudioSource>().mute = PlayerPrefs.GetInt("AllSound",1) != 1;
 	}
 
     

@@ -49,14 +49,14 @@ public class PlayerController : MonoBehaviour
 				}
 				else
 				{
-					GameManager.instance.MainCamera.GetComponent<RCC_Camera>().playerCar = GameManager.instance.PC.gameObject.transform;
+					GameManager.instance.MainCamera.GetComponent<RCC_Camera>().playerCar = GameManager.instance.PC.transform;
 					GameManager.instance.MainCamera.GetComponent<RCC_Camera>().distance = 6.85f;
 					GameManager.instance.MainCamera.GetComponent<RCC_Camera>().height = 4.25f;
 				}
 			}
 			else
 			{
-				GameManager.instance.MainCamera.GetComponent<RCC_Camera>().playerCar = GameManager.instance.PC.gameObject.transform;
+				GameManager.instance.MainCamera.GetComponent<RCC_Camera>().playerCar = GameManager.instance.PC.transform;
 				GameManager.instance.MainCamera.GetComponent<RCC_Camera>().distance = 6.85f;
 				GameManager.instance.MainCamera.GetComponent<RCC_Camera>().height = 4.25f;
 			}
@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
 			PreviousParkController = CurrentParkController;
 			CurrentParkController = null;
 
-			GameManager.instance.MainCamera.GetComponent<RCC_Camera>().playerCar = GameManager.instance.PC.gameObject.transform;
+			GameManager.instance.MainCamera.GetComponent<RCC_Camera>().playerCar = GameManager.instance.PC.transform;
 			GameManager.instance.MainCamera.GetComponent<RCC_Camera>().distance = 6.85f;
 			GameManager.instance.MainCamera.GetComponent<RCC_Camera>().height = 4.25f;
 

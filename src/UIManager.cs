@@ -67,12 +67,10 @@ public class UIManager : MonoBehaviour
 			case "FooterStart":
 				break;
 			case "FooterRate":
-				string packageName = "http://www.renlaro.com.tr/?AndroidNewGame";
-				Application.OpenURL(packageName);
+				Application.OpenURL("http://www.renlaro.com.tr/?AndroidNewGame");
 				break;
 			case "FooterOther":
-				string url = "http://www.renlaro.com.tr/?Android";
-				Application.OpenURL(url);
+				Application.OpenURL("http://www.renlaro.com.tr/?Android");
 				break;
 			case "Test":
 				break;
