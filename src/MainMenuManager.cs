@@ -136,16 +136,16 @@ public class MainMenuManager : MonoBehaviour {
 				// Needs a TextAsset named GameBundleId under Resources. If it is missing, idFile
 				// is null and the next line throws.
 				TextAsset idFile = Resources.Load("GameBundleId") as TextAsset;
-				string bundleId = "https://play.google.com/store/apps/details?id=" + idFile.text;
+				string storeLink = "https://play.google.com/store/apps/details?id=" + idFile.text;
 
-                string Link = bundleId;
+                string Link = storeLink;
                 switch (ProjectDataAsset.CurrentCompany)
                 {
                     case ProjectData.Companies.Calritra:
-                        Link = bundleId;
+                        Link = storeLink;
                         break;
                     case ProjectData.Companies.Dalvenor:
-                        Link = bundleId;
+                        Link = storeLink;
                         break;
                 }
 

@@ -32,11 +32,11 @@ public class UIManager : MonoBehaviour
 	{
 		GameObject[] allGameObjects = GameObject.FindGameObjectsWithTag(UI_ELEMENTS_TAG);
 
-		foreach (GameObject _GameObject in allGameObjects)
+		foreach (GameObject UIButton in allGameObjects)
 		{
 
-			if (_GameObject.GetComponent<Button>())
-				SetUpButton(_GameObject.GetComponent<Button>());
+			if (UIButton.GetComponent<Button>())
+				SetUpButton(UIButton.GetComponent<Button>());
 		}
 
 	}
